@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+public class MapController : MonoBehaviour
+{
+	public delegate void MapCompleteDelegate(int score);
+	public static event MapCompleteDelegate mapCompleteDelegate;
+
+	private MapLoader mapLoader;
+	private MapData mapData;
+
+	private IEnumerator Start()
+	{
+		mapLoader = this.GetComponent<MapLoader>();
+		// Loading may finish on a later frame, so Start polls GetIsReady once per frame before
+		// using the data.
+		mapLoader.LoadMapData(Constants.currentLevel);
+
+		while (!mapLoader.GetIsReady())
+			yield return null;
+
+		StartMap();
+	}
+
+	private void StartMap()
+	{
+		mapData = mapLoader.GetMapList();
+		Debug.Log(mapData);
+
+		this.GetComponent<DisplayMap>().SetData(mapData);
+		this.GetComponent<MovementController>().SetData(mapData);
+		// The static event outlives this object, so OnDestroy removes the handler to avoid calls
+		// into a destroyed controller.
+		MovementController.movementCompleteDelegate += MovementCompleteListener;
+	}
+
+	private void OnDestroy()
+	{
+		MovementController.movementCompleteDelegate -= MovementCompleteListener;
+	}
+
+	private void MovementCompleteListener()
+	{
+		Constants.currentLevel++;
+		StartCoroutine(LoadNextLevel());
+	}
+
+	public IEnumerator LoadNextLevel()
+	{
+		yield return new WaitForSeconds(2);
+
+		string levelName = "Level";
+		// Levels run while currentLevel is 2 or less; after the increment, any higher value
+		// returns to the lobby.
+		if (Constants.currentLevel > 2)
+			levelName = "Lobby";
+
+		Application.LoadLevel(levelName);
+	}
+}
