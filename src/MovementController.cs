@@ -42,6 +42,7 @@ public class MovementController : MonoBehaviour
 		this.mapData = mapData;
 
 		InputScreen.swipeInputDelegate += SwipeInputListener;
+		InputScreen.tapInputDelegate += SwipeInputListener;
 		CarScript.signCollisionDelegate += SignCollisionListener;
 
 		currentRoadPoint = RoadPointFromMonument(mapData.start);
@@ -55,6 +56,7 @@ public class MovementController : MonoBehaviour
 	private void OnDestroy()
 	{
 		InputScreen.swipeInputDelegate -= SwipeInputListener;
+		InputScreen.tapInputDelegate -= SwipeInputListener;
 		CarScript.signCollisionDelegate -= SignCollisionListener;
 	}
 

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Holds the panel prefab and its spawned instance; Start and Update do nothing yet, so nothing is
-/// created.
+/// Spawns the panel prefab under CanvasUI on Start; Update does nothing yet.
 /// </summary>
 public class _DisplayPanel : MonoBehaviour
 {
@@ -13,6 +12,9 @@ public class _DisplayPanel : MonoBehaviour
 
     void Start()
     {
+        canvas = GameObject.Find("CanvasUI").transform;
+        Panel = Instantiate(PanelPreFab);
+        Panel.transform.SetParent(canvas);
     }
 
     void Update()

@@ -125,6 +125,23 @@ public class JobTests : GameTest
     }
 
     [Fact]
+    public void TapOnTheSideOfTheTurnBeforeTheJunctionTakesIt()
+    {
+        Constants.currentLevel = 2;
+        SceneManager.LoadScene(Scenes.MAP);
+        var car = RunUntilCar();
+
+        Swipe(100, 900, 100, 900);
+        Assert.NotNull(GameObject.Find("Car 0x0/TurnSignalLeft"));
+
+        Engine.Run(4.5f);
+        Assert.Equal(562.5f, car.position.x);
+        Assert.True(car.position.y > 187.5f);
+        Assert.True(Faces(car, 0));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
     public void SignOfTheRoadDrivenPopsUpUnderGlassForTwoSeconds()
     {
         StartLevel();
@@ -175,6 +192,15 @@ public class JobTests : GameTest
         Assert.Equal(0f, gas.RunOutGas);
         Engine.Run(2.5f);
         Assert.Equal(1f, gas.RunOutGas);
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void PanelIsSpawnedUnderCanvasUI()
+    {
+        StartLevel();
+
+        Assert.NotNull(GameObject.Find("CanvasUI/panel(Clone)"));
         Assert.Empty(errors);
     }
 
