@@ -64,6 +64,7 @@ public class DisplayMap : MonoBehaviour
         go.localPosition = new Vector2(
                 size * (monument.tileIndex[0] + monument.positionOnTile.x - 0.5f),
                 size * (yLength - monument.tileIndex[1] - 1 + monument.positionOnTile.y - 0.5f));
+        go.localScale = new Vector3(1f, 1f, 1f);
     }
 
     void CreateMonument(Monument monument, Color32 color)

@@ -38,6 +38,7 @@ public class MapLoader : MonoBehaviour
 		{
 			Debug.LogError("Cannot load map file!");
 		}
+		request.Dispose();
         // Set even on error, so ready does not mean loaded; GetMapList then returns null.
         isReady = true;
 	}

@@ -69,7 +69,7 @@ public class MovementController : MonoBehaviour
 
 		foreach (Road2 road in mapData.roads)
 		{
-			// The road just driven is skipped, so the car never turns back onto it.
+			// The road just driven is skipped, so the car turns back onto it only at a dead end.
 			if (currentRoad != null && road == currentRoad)
 				continue;
 
@@ -78,6 +78,8 @@ public class MovementController : MonoBehaviour
 				validRoads.Add(road);
 			}
 		}
+		if (validRoads.Count == 0 && currentRoad != null)
+			validRoads.Add(currentRoad);
 
 		Dictionary<string, Road2> validRoadForInput = new Dictionary<string, Road2>();
 
@@ -117,7 +119,7 @@ public class MovementController : MonoBehaviour
 		RoadPoint endPoint = RoadPointFromMonument(mapData.end);
 
 		// The goal check runs after the candidate roads are collected but before a road is chosen.
-		// At the end point there may be no road to choose, and the lookup on line 347 would throw.
+		// At the end point, a dead end, the car would otherwise turn back.
 		if (endPoint.IsEqual(currentRoadPoint) || endPoint.IsEqual(currentRoadPoint))
 		{
 			// This throws NullReferenceException if nothing is subscribed.
@@ -128,8 +130,8 @@ public class MovementController : MonoBehaviour
 
 
 		// The fallback is straight ahead relative to the current heading. If that road is missing
-		// too, the loop leaves input on the last key in enumeration order. If no road is valid,
-		// the lookup on line 347 throws.
+		// too, the loop leaves input on the last key in enumeration order. If no road meets the
+		// start, the lookup below throws.
 		string input = DirectionForCurrentRotation(DEFAULT_INPUT);
 		if (validRoadForInput.ContainsKey(currentInput))
 			input = currentInput;

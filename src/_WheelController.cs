@@ -13,8 +13,8 @@ public class _WheelController : MonoBehaviour
     float IsWheelTurningRight;
     float IsWheelTurningLeft;
     /// <summary>
-    /// 1 means the wheel is at rest and may swing right; 0 means it has swung past 89 degrees and
-    /// is heading back.
+    /// 1 means the wheel is at rest and may swing either way; 0 means it has swung past 89 degrees
+    /// and is heading back.
     /// </summary>
     public int WheelDirection;
 
@@ -71,22 +71,20 @@ public class _WheelController : MonoBehaviour
         }
         if (IsWheelTurningLeft == 1)
         {
-            if (WheelDirection == 0)
+            if (WheelDirection == 1)
             {
                 Wheel.rotation = Quaternion.Slerp(Wheel.rotation, Quaternion.Euler(0f, 0f, 90f), Time.deltaTime * WheelSpeed);
                 if (Quaternion.Angle(Wheel.rotation, Quaternion.Euler(0f, 0f, 0f)) > 89)
                 {
-                    WheelDirection = 1;
+                    WheelDirection = 0;
                 }
             }
-            // In this branch 1 means return toward zero, so a left turn from rest swings first
-            // only if WheelDirection was 0.
-            if (WheelDirection == 1)
+            if (WheelDirection == 0)
             {
                 Wheel.rotation = Quaternion.Slerp(Wheel.rotation, Quaternion.Euler(0f, 0f, 0f), Time.deltaTime * WheelSpeed);
                 if (Quaternion.Angle(Wheel.rotation, Quaternion.Euler(0f, 0f, 0f)) < 1)
                 {
-                    WheelDirection = 0;
+                    WheelDirection = 1;
                     IsWheelTurningLeft = 0;
                 }
             }

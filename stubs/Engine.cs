@@ -288,7 +288,7 @@ namespace UnityEngine
     /// <summary>
     /// Reads a local file; error is set when it cannot be read.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public string text;
         public string error;
@@ -305,6 +305,11 @@ namespace UnityEngine
                 error = e.Message;
             }
             isDone = true;
+        }
+
+        /// <summary>The file is read whole at once, so there is nothing left to release.</summary>
+        public void Dispose()
+        {
         }
     }
 }

@@ -105,6 +105,19 @@ public class JobTests : GameTest
     }
 
     [Fact]
+    public void CarTurnsBackAtADeadEndThatIsNotTheGoal()
+    {
+        var car = StartLevel();
+        var map = GameObject.Find("Level").GetComponent<MapLoader>().GetMapList();
+        map.roads = map.roads.Take(1).ToArray();
+
+        Engine.Run(4.5f);
+        Assert.True(car.position.y < 562.5f);
+        Assert.True(Faces(car, 180));
+        Assert.Empty(errors);
+    }
+
+    [Fact]
     public void SwipeBeforeTheJunctionTakesTheTurnAndLightsItsSignal()
     {
         var car = StartLevel();
