@@ -1,6 +1,5 @@
 /// <summary>
-/// Direction names shared by input, movement and the car display; MovementController's direction
-/// table uses the same strings.
+/// Direction names shared by input, movement and the car display.
 /// </summary>
 public static class CarDirections
 {

@@ -49,10 +49,10 @@ public class MapController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(2);
 
-		string levelName = "Level";
-		// Levels run while currentLevel is 2 or less; after the increment, any higher value
+		string levelName = Scenes.MAP;
+		// Levels run while currentLevel is maxLevel or less; after the increment, any higher value
 		// returns to the lobby.
-		if (Constants.currentLevel > 2)
+		if (Constants.currentLevel > Constants.maxLevel)
 			levelName = "Lobby";
 
 		Application.LoadLevel(levelName);

@@ -12,7 +12,7 @@ public class MovementController : MonoBehaviour
 	private MapData mapData;
 	private DisplayCar displayCar;
 
-	private const string DEFAULT_INPUT = "Up";
+	private const string DEFAULT_INPUT = CarDirections.UP;
 
 	private string currentInput = DEFAULT_INPUT;
 
@@ -23,9 +23,9 @@ public class MovementController : MonoBehaviour
 	private Dictionary<string, int> directionIndexes = new Dictionary<string, int>
 	{
 		{DEFAULT_INPUT, 0},
-		{"Right", 1},
-		{"Down", 2},
-		{"Left", 3}
+		{CarDirections.RIGHT, 1},
+		{CarDirections.DOWN, 2},
+		{CarDirections.LEFT, 3}
 	};
 
 	private int currentDirectionIndex;
@@ -94,25 +94,25 @@ public class MovementController : MonoBehaviour
 			if (road.point1.IsEqual(currentRoadPoint))
 			{
 				if (road.point2.x - currentRoadPoint.x > 0)
-					validRoadForInput.Add("Right", road);
+					validRoadForInput.Add(CarDirections.RIGHT, road);
 				else if (road.point2.x - currentRoadPoint.x < 0)
-					validRoadForInput.Add("Left", road);
+					validRoadForInput.Add(CarDirections.LEFT, road);
 				else if (road.point2.y - currentRoadPoint.y > 0)
 					validRoadForInput.Add(DEFAULT_INPUT, road);
 				else if (road.point2.y - currentRoadPoint.y < 0)
-					validRoadForInput.Add("Down", road);
+					validRoadForInput.Add(CarDirections.DOWN, road);
 			}
 
 			if (road.point2.IsEqual(currentRoadPoint))
 			{
 				if (road.point1.x - currentRoadPoint.x > 0)
-					validRoadForInput.Add("Right", road);
+					validRoadForInput.Add(CarDirections.RIGHT, road);
 				else if (road.point1.x - currentRoadPoint.x < 0)
-					validRoadForInput.Add("Left", road);
+					validRoadForInput.Add(CarDirections.LEFT, road);
 				else if (road.point1.y - currentRoadPoint.y > 0)
 					validRoadForInput.Add(DEFAULT_INPUT, road);
 				else if (road.point1.y - currentRoadPoint.y < 0)
-					validRoadForInput.Add("Down", road);
+					validRoadForInput.Add(CarDirections.DOWN, road);
 			}
 		}
 
@@ -150,7 +150,7 @@ public class MovementController : MonoBehaviour
 			currentRoad.point2 : currentRoad.point1;
 
 		DebugLog("New Road: " + currentRoad + ", currentRoadPoint: " + currentRoadPoint + ", input: " + input);
-		StartCoroutine(MoveCar(origin, destination, 3f));
+		StartCoroutine(MoveCar(origin, destination, Constants.TRAVERSE_TILE_DURATION));
 
 		displayCar.SetDirection(input);
 		currentDirectionIndex = directionIndexes[input];
