@@ -42,10 +42,9 @@ public class DisplayMap : MonoBehaviour
 
         // Alpha 0 makes every sign's image fully transparent while its object and collider stay in
         // place.
-        byte a = 0;
         foreach (Monument sign in mapData.signs)
         {
-            CreateMonument(sign, new Color32(0, 255, 0, a));
+            CreateMonument(sign, new Color32(0, 255, 0, 0));
         }
     }
 

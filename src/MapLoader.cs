@@ -29,8 +29,7 @@ public class MapLoader : MonoBehaviour
 		// check for errors
 		if (request.error == null)
 		{
-			var mapData = JsonUtility.FromJson<MapData>(request.text);
-			this.mapData = mapData;
+			this.mapData = JsonUtility.FromJson<MapData>(request.text);
             this.mapData.SetTiles();
 			Debug.Log("Data loaded, list contains: " + mapData + " entries");
 		}

@@ -168,9 +168,7 @@ public class MovementController : MonoBehaviour
         // The Y axis is flipped against the tile row. For example, with 5 rows, tileIndex (2,1)
         // and positionOnTile (0.5,1) give x 1.5 and y 3.
         float y = size1 - monument.tileIndex[1] - 1 + monument.positionOnTile.y - 1;
-		RoadPoint roadPoint = new RoadPoint(x, y);
-
-		return roadPoint;
+		return new RoadPoint(x, y);
 	}
 
 	public IEnumerator MoveCar(RoadPoint start, RoadPoint end, float lerpTime = .5f)
@@ -205,8 +203,7 @@ public class MovementController : MonoBehaviour
 		// example, heading Right (1) with a swipe Left (3) gives (1+3)%4 = 0, which is Up.
 		int rotatedIndex = (currentDirectionIndex + index) % 4;
 
-		string rotatedDirection = indexesDirection[rotatedIndex];
-		return rotatedDirection;
+		return indexesDirection[rotatedIndex];
     }
 
     private void SwipeInputListener(string directionName)
@@ -226,7 +223,7 @@ public class MovementController : MonoBehaviour
 
             Transform canvasUI = GameObject.Find("CanvasUI/Glass").transform;
             Transform signScript = Instantiate(
-                signUIPrefab, canvasUI.position, Quaternion.identity, canvasUI) as Transform;
+                signUIPrefab, canvasUI.position, Quaternion.identity, canvasUI);
 
             signScript.GetComponent<DisplaySign>().Initiate(sign);
             signScript.name = "Sign " + sign.image;
