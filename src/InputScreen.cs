@@ -19,14 +19,13 @@ public class InputScreen : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public void OnPointerUp(PointerEventData pointerEventData)
     {
-        // Names are crossed: fingerUp holds the press point and fingerDown the release point.
-        fingerDown = pointerEventData.position;
+        fingerUp = pointerEventData.position;
         checkSwipe();
     }
     public void OnPointerDown(PointerEventData pointerEventData)
     {
-        fingerUp = pointerEventData.position;
         fingerDown = pointerEventData.position;
+        fingerUp = pointerEventData.position;
     }
     void checkSwipe()
     {
@@ -34,36 +33,36 @@ public class InputScreen : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         if (verticalDelta() > SWIPE_THRESHOLD && verticalDelta() > horizontalDelta())
         {
             // vertical swipe
-            if (fingerDown.y - fingerUp.y > 0)//up swipe
+            if (fingerUp.y - fingerDown.y > 0)//up swipe
             {
                 OnSwipe(CarDirections.UP);
             }
-            else if (fingerDown.y - fingerUp.y < 0)//Down swipe
+            else if (fingerUp.y - fingerDown.y < 0)//Down swipe
             {
                 OnSwipe(CarDirections.DOWN);
             }
-            fingerUp = fingerDown;
+            fingerDown = fingerUp;
         }
         //horizontal swipe
         else if (horizontalDelta() > SWIPE_THRESHOLD && horizontalDelta() > verticalDelta())
         {
-            if (fingerDown.x - fingerUp.x > 0)
+            if (fingerUp.x - fingerDown.x > 0)
             {
                 OnSwipe(CarDirections.RIGHT);
             }
-            else if (fingerDown.x - fingerUp.x < 0)
+            else if (fingerUp.x - fingerDown.x < 0)
             {
                 OnSwipe(CarDirections.LEFT);
             }
-            fingerUp = fingerDown;
+            fingerDown = fingerUp;
         }
         // it's a tap as the drag distance is below the swipe threshold
-        else if (fingerUp.x > Screen.width / 2)
+        else if (fingerDown.x > Screen.width / 2)
         {
             // screen click on the right
             tapInput(CarDirections.RIGHT);
         }
-        else if(fingerUp.x < Screen.width / 2)
+        else if(fingerDown.x < Screen.width / 2)
         {
             tapInput(CarDirections.LEFT);
         }
@@ -75,11 +74,11 @@ public class InputScreen : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     float verticalDelta()
     {
-        return Mathf.Abs(fingerDown.y - fingerUp.y);
+        return Mathf.Abs(fingerUp.y - fingerDown.y);
     }
     float horizontalDelta()
     {
-        return Mathf.Abs(fingerDown.x - fingerUp.x);
+        return Mathf.Abs(fingerUp.x - fingerDown.x);
     }
 
     void tapInput(string sideName)
