@@ -24,7 +24,7 @@ public class MapController : MonoBehaviour
 
 	private void StartMap()
 	{
-		mapData = mapLoader.GetMapList();
+		mapData = mapLoader.GetMapData();
 		Debug.Log(mapData);
 
 		this.GetComponent<DisplayMap>().SetData(mapData);

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Loads map JSON from StreamingAssets asynchronously; poll GetIsReady before GetMapList.
+/// Loads map JSON from StreamingAssets asynchronously; poll GetIsReady before GetMapData.
 /// </summary>
 public class MapLoader : MonoBehaviour 
 {
@@ -38,12 +38,12 @@ public class MapLoader : MonoBehaviour
 			Debug.LogError("Cannot load map file!");
 		}
 		request.Dispose();
-        // Set even on error, so ready does not mean loaded; GetMapList then returns null.
+        // Set even on error, so ready does not mean loaded; GetMapData then returns null.
         isReady = true;
 	}
 
-    /// Public method to check if list is loaded
-    public MapData GetMapList()
+    /// Public method to get the loaded map data
+    public MapData GetMapData()
     {
         if (mapData != null)
         {

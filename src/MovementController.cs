@@ -162,12 +162,12 @@ public class MovementController : MonoBehaviour
 
 	private RoadPoint RoadPointFromMonument(Monument monument)
 	{
-		int size1 = mapData.tiles.GetLength(1);
+		int yLength = mapData.tiles.GetLength(1);
 
 		float x = monument.tileIndex[0] + monument.positionOnTile.x - 1;
         // The Y axis is flipped against the tile row. For example, with 5 rows, tileIndex (2,1)
         // and positionOnTile (0.5,1) give x 1.5 and y 3.
-        float y = size1 - monument.tileIndex[1] - 1 + monument.positionOnTile.y - 1;
+        float y = yLength - monument.tileIndex[1] - 1 + monument.positionOnTile.y - 1;
 		return new RoadPoint(x, y);
 	}
 

@@ -9,17 +9,17 @@ using System.Collections.Generic;
 public class TileFormat
 {
 	public List<Road> roads;
-	public Dictionary<int, List<Road>> dictio;
+	public Dictionary<int, List<Road>> roadsByFormat;
 
 	public TileFormat(int formatNumber)
 	{
 		roads = new List<Road>();
 
-		// The dictionary is rebuilt in full for each instance, and the roads on line 16 are
-		// replaced on line 143. Each entry lists the roads of one tile format as pairs of corner
+		// The dictionary is rebuilt in full for each instance, and the roads set above are
+		// replaced at the end. Each entry lists the roads of one tile format as pairs of corner
 		// points in a 0..1 grid, and format 0 has no roads. Entries whose two points are equal,
 		// such as format 1's (0,0) to (0,0), are single points, not segments.
-		dictio = new Dictionary<int, List<Road>>
+		roadsByFormat = new Dictionary<int, List<Road>>
 		{
 			{
 				0,
@@ -145,8 +145,8 @@ public class TileFormat
 		};
 
 		// Only keys 0 through 14 exist; any other formatNumber throws KeyNotFoundException. The
-		// list assigned to roads here is the same one held in dictio, not a copy.
-		roads = dictio[formatNumber];
+		// list assigned to roads here is the same one held in roadsByFormat, not a copy.
+		roads = roadsByFormat[formatNumber];
 	}
 
 	public override string ToString()

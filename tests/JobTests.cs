@@ -108,7 +108,7 @@ public class JobTests : GameTest
     public void CarTurnsBackAtADeadEndThatIsNotTheGoal()
     {
         var car = StartLevel();
-        var map = GameObject.Find("Level").GetComponent<MapLoader>().GetMapList();
+        var map = GameObject.Find("Level").GetComponent<MapLoader>().GetMapData();
         map.roads = map.roads.Take(1).ToArray();
 
         Engine.Run(4.5f);

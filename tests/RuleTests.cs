@@ -90,7 +90,7 @@ public class RuleTests : GameTest
         Engine.Frame();
 
         Assert.True(loader.GetIsReady());
-        var map = loader.GetMapList();
+        var map = loader.GetMapData();
         Assert.Equal((3, 4), (map.tiles.GetLength(0), map.tiles.GetLength(1)));
         Assert.Equal("school", map.signs[1].image);
         Assert.Equal(5, map.roads.Length);
@@ -107,7 +107,7 @@ public class RuleTests : GameTest
         Engine.Frame();
 
         Assert.True(loader.GetIsReady());
-        Assert.Null(loader.GetMapList());
+        Assert.Null(loader.GetMapData());
         Assert.Contains("Cannot load map file!", errors);
         UnityEngine.Object.Destroy(loader.gameObject);
     }
