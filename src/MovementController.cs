@@ -222,11 +222,11 @@ public class MovementController : MonoBehaviour
                 return;
 
             Transform canvasUI = GameObject.Find("CanvasUI/Glass").transform;
-            Transform signScript = Instantiate(
+            Transform signUI = Instantiate(
                 signUIPrefab, canvasUI.position, Quaternion.identity, canvasUI);
 
-            signScript.GetComponent<DisplaySign>().Initiate(sign);
-            signScript.name = "Sign " + sign.image;
+            signUI.GetComponent<DisplaySign>().Initiate(sign);
+            signUI.name = "Sign " + sign.image;
         }
     }
 
